@@ -1,0 +1,109 @@
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+using Reliable.BusinessDomains.NavigationGroups;
+using Reliable.BusinessDomains.SystemObjectProperties;
+
+namespace Reliable.DataPersistence.NavigationGroups
+{
+    public class NodeAssociationsQueries : INavigationGroupNodeAssociationsProvider
+    {
+        private readonly INavigationGroupDatabaseContextProvider dataContext;
+        public NodeAssociationsQueries(INavigationGroupDatabaseContextProvider dataContext)
+        {
+            this.dataContext = dataContext;
+        }
+
+        public Task<IReferencedSystemObjectIdentity> GetEditableObjectForNodeAsync(int nodeId, CancellationToken token)
+        {
+            return Task.Run(() =>
+                {
+                    IReferencedSystemObjectIdentity result = null;
+                    using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
+                    {
+                        var printCompatibleObject = (from ao in contextScope.AssociatedObjects
+                                                     where ao.NodeId == nodeId
+                                                     orderby ao.AssociationIndex descending
+                                                     select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+
+                        if (printCompatibleObject != null)
+                        {
+                            if (printCompatibleObject.SystemId != null)
+                            {
+                                if (printCompatibleObject.IsEditable == true && !string.IsNullOrEmpty(printCompatibleObject.Mnemonic))
+                                {
+                                    result = new ReferencedSystemObject
+                                    {
+                                        SystemId = printCompatibleObject.SystemId.Value,
+                                        Mnemonic = printCompatibleObject.Mnemonic,
+                                        OwnerId = printCompatibleObject.NavigationGroupId                                        
+                                    };
+                                }
+                            }                            
+                        }
+                    }
+                    return result;
+                }, token);
+        }
+
+        public Task<IReferencedSystemObjectIdentity> GetEditableObjectForNodeAsync(int nodeId, int clickNodeAssociationIndex, CancellationToken token)
+        {
+            return Task.Run(() =>
+            {
+                IReferencedSystemObjectIdentity result = null;
+                using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
+                {
+                    var printCompatibleObject = (from ao in contextScope.ClickDestinations
+                                                 where 
+                                                 (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex && 
+                                                 ao.SystemId != null && ao.IsEditable == true &&
+                                                 ao.Mnemonic != null && ao.Mnemonic.Length > 0)
+                                                 select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+                    if (printCompatibleObject == null)
+                    {
+                        printCompatibleObject = (from ao in contextScope.AssociatedObjects
+                                                 where
+                                                 (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex &&
+                                                 ao.SystemId != null && ao.IsEditable == true &&
+                                                 ao.Mnemonic != null && ao.Mnemonic.Length > 0)
+                                                 select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+                    }
+                    if (printCompatibleObject != null)
+                        result = new ReferencedSystemObject
+                        {
+                            SystemId = printCompatibleObject.SystemId.Value,
+                            Mnemonic = printCompatibleObject.Mnemonic,
+                            OwnerId = printCompatibleObject.NavigationGroupId                            
+                        };
+                }
+                return result;
+            }, token);
+        }
+
+        public Task<IReferencedSystemObjectIdentity> GetEditableObjectForNodeAsync(int nodeId, string mne, int systemId, CancellationToken token)
+        {
+            return Task.Run(() =>
+            {
+                IReferencedSystemObjectIdentity result = null;
+                using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
+                {
+                    var printCompatibleObject = (from ao in contextScope.AssociatedObjects
+                                                 where
+                                                 (ao.NodeId == nodeId && ao.Mnemonic == mne && ao.SystemId == systemId &&
+                                                 ao.IsEditable == true &&
+                                                 ao.Mnemonic != null && ao.Mnemonic.Length > 0)
+                                                 select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+                    if (printCompatibleObject != null)
+                        result = new ReferencedSystemObject
+                        {
+                            SystemId = printCompatibleObject.SystemId.Value,
+                            Mnemonic = printCompatibleObject.Mnemonic,
+                            OwnerId = printCompatibleObject.NavigationGroupId
+                        };
+                }
+                return result;
+            }, token);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Reliable.CrossCuttingServices.FileIO
+{
+    using System.Drawing;
+
+    [ProvidesCrossCuttingService]
+    public interface IFileSystemImageReader
+    {
+        Image ReadImageFromWorkingDirectory(string workingDirectory, string fileName);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Reliable.DataPersistence.NavigationGroups
+{
+    public interface INavigationGroupDatabaseContextProvider
+    {
+        INavigationGroupDatabaseContext GetContextForNewThread();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Reliable.DataPersistence.NavigationGroups
+{
+    public interface INavigationGroupMnemonicProvider
+    {
+        string GetMnemonic(string navigationGroupName);
+    }
+}
