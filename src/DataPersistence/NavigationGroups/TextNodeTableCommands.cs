@@ -22,7 +22,7 @@ namespace Reliable.DataPersistence.NavigationGroups
 
         public Task<IReadOnlyCollection<long?>> TryBulkAddTextNode(int groupId, IEnumerable<ITextNodeUpdate> changeData, CancellationToken token)
         {
-            return Task.Run(() =>
+            return Task.Run<IReadOnlyCollection<long?>>(() =>
             {
                 var addedNodeIds = new List<long?>();
 

@@ -1,0 +1,7 @@
+namespace Reliable.BusinessDomains.NavigationGroups.NodeConfiguration
+{
+    public enum AssociatedObjectType
+    {
+        PrimaryLink = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Reliable.BusinessDomains.NavigationGroups.NodeConfiguration
+{
+    public enum DisplayAsType
+    {
+        DisplayName = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Reliable.BusinessDomains.NavigationGroups.NodeConfiguration
+{
+    public enum DisplayLocation
+    {
+        NodeLabel = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Reliable.BusinessDomains.NavigationGroups.NodeConfiguration
+{
+    public interface INodeSecurityFields
+    {
+        int? SecurityLevel { get; }
+    }
+}

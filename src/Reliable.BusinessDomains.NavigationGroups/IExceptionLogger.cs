@@ -1,0 +1,9 @@
+using System;
+
+namespace Reliable.BusinessDomains.NavigationGroups
+{
+    public interface IExceptionLogger
+    {
+        void Log(Exception exception);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Reliable.CrossCuttingServices
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
+    public sealed class ProvidesCrossCuttingServiceAttribute : Attribute
+    {
+    }
+}
