@@ -1,11 +1,22 @@
 #!/usr/bin/env bash
-# Builds the library and runs its tests.
+# Sets up MariaDB on this machine, builds the library and runs its tests.
 set -euo pipefail
 cd "$(dirname "$0")"
 
-if ! dpkg -s mono-devel libgdiplus >/dev/null 2>&1; then
+if ! dpkg -s mono-devel libgdiplus mariadb-server >/dev/null 2>&1; then
     apt-get update
-    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel libgdiplus
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel libgdiplus mariadb-server
 fi
 
-dotnet build src
+if ! mariadb-admin ping >/dev/null 2>&1; then
+    /etc/init.d/mariadb start
+fi
+
+mariadb <<'SQL'
+CREATE DATABASE IF NOT EXISTS navigation_groups;
+CREATE USER IF NOT EXISTS 'navigation_groups'@'localhost' IDENTIFIED BY 'navigation_groups';
+GRANT ALL ON navigation_groups.* TO 'navigation_groups'@'localhost';
+SQL
+mariadb navigation_groups < src/RCWebViewDBLibrary.Models/NavigationGroups.sql
+
+dotnet test tests/NavigationGroups.Tests
