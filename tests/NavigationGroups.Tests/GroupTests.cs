@@ -12,7 +12,7 @@ using Xunit;
 
 namespace NavigationGroups.Tests
 {
-    public class GroupTests
+    public class GroupTests : IDisposable
     {
         private readonly string workingDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "navigation-groups-" + Guid.NewGuid())).FullName;
         private readonly NavigationGroupAttributesQueries attributes;
@@ -21,6 +21,8 @@ namespace NavigationGroups.Tests
         {
             attributes = new NavigationGroupAttributesQueries(Database.ContextProvider, new FileSystemImageReader(), workingDirectory);
         }
+
+        public void Dispose() => Directory.Delete(workingDirectory, true);
 
         private NavigationGroup AddGroupWithImage()
         {
