@@ -1,5 +1,4 @@
 // Stand-in for SQL Server: turns the T-SQL forms that LINQ to SQL writes into MariaDB's.
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace SqlServerStandIn
@@ -9,7 +8,7 @@ namespace SqlServerStandIn
         private static readonly Regex BracketQuoted = new Regex(@"\[(\w+)\]");
         private static readonly Regex ScopeIdentity = new Regex(@"\s*SELECT CONVERT\((Int|BigInt),SCOPE_IDENTITY\(\)\) AS \[value\]");
         private static readonly Regex Convert = new Regex(@"CONVERT\(\w+(\(\w+\))?,");
-        private static readonly Regex Top = new Regex(@"SELECT TOP \((\d+)\) ");
+        private static readonly Regex Top = new Regex(@"(?<=SELECT )TOP \((\d+)\) ");
 
         public static string ToMariaDb(string commandText)
         {
@@ -26,12 +25,8 @@ namespace SqlServerStandIn
             Match top;
             while ((top = Top.Match(text)).Success)
             {
-                var result = new StringBuilder(text);
                 int end = EndOfQuery(text, top.Index + top.Length);
-                result.Insert(end, " LIMIT " + top.Groups[1].Value);
-                result.Remove(top.Index, top.Length);
-                result.Insert(top.Index, "SELECT ");
-                text = result.ToString();
+                text = text.Insert(end, " LIMIT " + top.Groups[1].Value).Remove(top.Index, top.Length);
             }
 
             return text;

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using RCWebViewDBLibrary.Models;
@@ -88,7 +90,7 @@ namespace NavigationGroups.Tests
 
             var ids = new NavigationGroupIdsProvider(Database.ContextProvider).GetNavigationGroupIds();
 
-            Assert.Subset(ids, new System.Collections.Generic.HashSet<int> { first.Id, second.Id });
+            Assert.Subset(ids, new HashSet<int> { first.Id, second.Id });
         }
 
         [Fact]
@@ -112,7 +114,7 @@ namespace NavigationGroups.Tests
             var accessor = new NavigationGroupSiteAccessor(Database.ContextProvider);
 
             Assert.Equal(site.Id, accessor.GetSiteIdForGroup(group.Id));
-            Assert.Equal(site.Id, accessor.GetSiteIdForNode((int)System.Linq.Enumerable.First(ids).Value));
+            Assert.Equal(site.Id, accessor.GetSiteIdForNode((int)ids.First().Value));
             Assert.Equal(site.BaseUrlDecoded, accessor.GetSiteBaseUrlForGroup(group.Id));
             Assert.Equal(0, accessor.GetSiteIdForGroup(Database.AddGroup().Id));
         }
