@@ -12,8 +12,10 @@ if ! mariadb-admin ping >/dev/null 2>&1; then
     /etc/init.d/mariadb start
 fi
 
+# The database is made anew, so that it has the schema's current columns; the tests make their own rows.
 mariadb <<'SQL'
-CREATE DATABASE IF NOT EXISTS navigation_groups;
+DROP DATABASE IF EXISTS navigation_groups;
+CREATE DATABASE navigation_groups;
 CREATE USER IF NOT EXISTS 'navigation_groups'@'localhost' IDENTIFIED BY 'navigation_groups';
 GRANT ALL ON navigation_groups.* TO 'navigation_groups'@'localhost';
 SQL

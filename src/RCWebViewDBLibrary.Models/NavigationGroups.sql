@@ -1,6 +1,7 @@
 -- MariaDB schema of the navigation-groups tables, one table to an entity class of RCWebViewDBLibrary.Models.
 -- Deleting a NavigationGroupNode2 row deletes its text node, animation node (with its attributes),
 -- associated objects and click destinations.
+-- Float members are FLOAT columns, the counterpart of SQL Server's REAL, so that they read back as Single.
 
 CREATE TABLE IF NOT EXISTS Site (
     Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -38,10 +39,10 @@ CREATE TABLE IF NOT EXISTS NavigationGroupNode2 (
 CREATE TABLE IF NOT EXISTS NavigationGroupTextNode (
     NodeId BIGINT NOT NULL PRIMARY KEY,
     DisplayName VARCHAR(1024) NULL,
-    PositioningLeft DOUBLE NOT NULL,
-    PositioningTop DOUBLE NOT NULL,
-    Width DOUBLE NOT NULL,
-    Height DOUBLE NOT NULL,
+    PositioningLeft FLOAT NOT NULL,
+    PositioningTop FLOAT NOT NULL,
+    Width FLOAT NOT NULL,
+    Height FLOAT NOT NULL,
     ShowUnits BOOLEAN NULL,
     DisplayAsType TINYINT UNSIGNED NOT NULL,
     ModifiableByEndUser BOOLEAN NULL,
@@ -53,10 +54,10 @@ CREATE TABLE IF NOT EXISTS NavigationGroupAnimationNode (
     NodeId BIGINT NOT NULL PRIMARY KEY,
     AnimationName VARCHAR(255) NULL,
     ConfigVersionId VARCHAR(255) NULL,
-    PositioningLeft DOUBLE NOT NULL,
-    PositioningTop DOUBLE NOT NULL,
-    Width DOUBLE NOT NULL,
-    Height DOUBLE NOT NULL,
+    PositioningLeft FLOAT NOT NULL,
+    PositioningTop FLOAT NOT NULL,
+    Width FLOAT NOT NULL,
+    Height FLOAT NOT NULL,
     MaintainAspectRatio BOOLEAN NOT NULL,
     MapLocations TEXT NULL,
     FOREIGN KEY (NodeId) REFERENCES NavigationGroupNode2 (Id) ON DELETE CASCADE

@@ -1,12 +1,15 @@
 // Stand-in for SQL Server: a command whose T-SQL text is turned into MariaDB's forms when it runs.
 using System.Data;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace SqlServerStandIn
 {
     public sealed class StandInCommand : DbCommand
     {
+        private static readonly Regex Parameter = new Regex(@"@\w+");
+
         private readonly MySqlCommand inner;
         private DbConnection connection;
         private StandInTransaction transaction;
@@ -71,9 +74,12 @@ namespace SqlServerStandIn
             base.Dispose(disposing);
         }
 
+        // A float parameter goes to MariaDB as a decimal number, which it compares with a FLOAT column as a double:
+        // 12.3 then misses the stored 12.3f, and LINQ to SQL's update check finds no row. Cast, it compares as a FLOAT.
         private MySqlCommand Ready()
         {
-            inner.CommandText = TSqlTranslator.ToMariaDb(CommandText);
+            inner.CommandText = Parameter.Replace(TSqlTranslator.ToMariaDb(CommandText),
+                name => inner.Parameters.Contains(name.Value) && inner.Parameters[name.Value].Value is float ? $"CAST({name.Value} AS FLOAT)" : name.Value);
             inner.Transaction = transaction?.Inner;
             return inner;
         }

@@ -45,6 +45,7 @@ namespace NavigationGroups.Tests
         public async Task AddedAnimationNodeIsReadBackWithAttributesAndLinks()
         {
             long nodeId = await AddNode();
+            long secondId = await AddNode(7, "TANK1");
 
             var node = await queries.GetAnimationNodeConfiguration(group.Id, nodeId, CancellationToken.None);
             var onGroup = await queries.GetAnimationNodesOnGroupAsync(group.Id, CancellationToken.None);
@@ -59,7 +60,7 @@ namespace NavigationGroups.Tests
             var linked = Assert.Single(node.LinkedObjectsMap);
             Assert.Equal((3, "PUMP1", "Fan & motor", true), (linked.SystemId, linked.Mnemonic, linked.Name, linked.IsEditable));
             Assert.Equal("VALVE1", Assert.Single(node.ClickDestinationsMap).Mnemonic);
-            Assert.Equal(nodeId, Assert.Single(onGroup).NodeId);
+            Assert.Equal(new[] { (nodeId, 64f), (secondId, 64f) }, onGroup.Select(read => (read.NodeId, read.Width)).OrderBy(read => read.NodeId));
             Assert.Null(await queries.GetAnimationNodeConfiguration(group.Id + 1, nodeId, CancellationToken.None));
         }
 

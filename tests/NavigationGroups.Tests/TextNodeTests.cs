@@ -47,6 +47,7 @@ namespace NavigationGroups.Tests
         public async Task TextNodesAreReadBackWithFontAndLinks()
         {
             long nodeId = await AddNode("Pump");
+            long secondId = await AddNode("Tank");
             Database.Insert(new NavigationGroupAssociatedObject { NodeId = nodeId, AssociationIndex = 1, Keyword = "pumps" });
 
             var node = await accessor.GetTextNodeConfiguration(group.Id, (int)nodeId, CancellationToken.None);
@@ -56,7 +57,7 @@ namespace NavigationGroups.Tests
             Assert.Equal(("#FF8800", "Courier", 14), (node.NodeFont.Colour, node.NodeFont.FontFamily, node.NodeFont.Size));
             Assert.Equal((3, "PUMP1", true), (node.PrimaryLink.SystemId, node.PrimaryLink.Mnemonic, node.PrimaryLink.IsEditable));
             Assert.Equal("pumps", node.SecondaryLink.Keyword);
-            Assert.Equal(nodeId, Assert.Single(onGroup).NodeId);
+            Assert.Equal(new[] { (nodeId, 12.3f), (secondId, 12.3f) }, onGroup.Select(read => (read.NodeId, read.PositioningLeft)).OrderBy(read => read.NodeId));
             Assert.Null(await accessor.GetTextNodeConfiguration(group.Id + 1, (int)nodeId, CancellationToken.None));
         }
 
