@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using RCWebViewDBLibrary.Database_Accessors;
 using RCWebViewDBLibrary.Models;
+using Reliable.BusinessDomains.NavigationGroups;
 using Reliable.BusinessDomains.NavigationGroups.NodeConfiguration;
 using Reliable.CrossCuttingServices.FileIO;
 using Reliable.CrossCuttingServices.HexColours;
@@ -43,7 +44,7 @@ namespace NavigationGroupsExample
             }, token);
             var textNode = await textNodes.GetTextNodeConfiguration(group.Id, (int)textNodeIds.Single().Value, token);
 
-            var animationNodes = new AnimationNodeDataAccessorFactory(contextProvider, new AnimationNodeUpdaterFactory(new SystemObjectActionParser()));
+            var animationNodes = new AnimationNodeDataAccessorFactory(contextProvider, new AnimationNodeUpdaterFactory(new SystemObjectActionParser()), new ConsoleExceptionLogger());
             var animationNodeIds = await animationNodes.GetNodeUpdater().TryBulkAddAnimationNode(group.Id, new[]
             {
                 new AnimationNodeUpdate
@@ -63,6 +64,11 @@ namespace NavigationGroupsExample
             Console.WriteLine($"Animation node {animationNode.NodeId} \"{animationNode.AnimationName}\" {animationNode.Width}x{animationNode.Height}, " +
                 $"speed {animationNode.AnimationAttributes["speed"]}, linked to {string.Join(", ", animationNode.LinkedObjectsMap.Select(linked => linked.Mnemonic))}");
         }
+    }
+
+    internal sealed class ConsoleExceptionLogger : IExceptionLogger
+    {
+        public void Log(Exception exception) => Console.Error.WriteLine(exception);
     }
 
     internal sealed class TextNodeUpdate : ITextNodeUpdate

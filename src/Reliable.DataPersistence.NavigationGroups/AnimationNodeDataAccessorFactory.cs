@@ -7,16 +7,18 @@ namespace Reliable.DataPersistence.NavigationGroups
 	{
 		private readonly INavigationGroupDatabaseContextProvider contextProvider;
 		private readonly AnimationNodeUpdaterFactory nodeUpdaterFactory;
+		private readonly IExceptionLogger exceptionLogger;
 
-		public AnimationNodeDataAccessorFactory(INavigationGroupDatabaseContextProvider contextProvider, AnimationNodeUpdaterFactory nodeUpdaterFactory)
+		public AnimationNodeDataAccessorFactory(INavigationGroupDatabaseContextProvider contextProvider, AnimationNodeUpdaterFactory nodeUpdaterFactory, IExceptionLogger exceptionLogger)
 		{
 			this.contextProvider = contextProvider;
 			this.nodeUpdaterFactory = nodeUpdaterFactory;
+			this.exceptionLogger = exceptionLogger;
 		}
 
 		public IAnimationNodeConfigurationProvider GetConfigurationProvider()
 		{
-			return new AnimationNodeQueries(contextProvider);
+			return new AnimationNodeQueries(contextProvider, exceptionLogger);
 		}
 
 		public INavigationGroupAggregatesProvider GetGroupAggregatesProvider()

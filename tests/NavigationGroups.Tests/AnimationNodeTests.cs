@@ -2,10 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using RCWebViewDBLibrary.Database_Accessors;
 using RCWebViewDBLibrary.Models;
 using Reliable.BusinessDomains.NavigationGroups;
 using Reliable.BusinessDomains.NavigationGroups.NodeConfiguration;
 using Reliable.DataPersistence.NavigationGroups;
+using SqlServerStandIn;
 using Xunit;
 
 namespace NavigationGroups.Tests
@@ -15,10 +17,11 @@ namespace NavigationGroups.Tests
         private readonly INavigationGroupAnimationNodeUpdater updater;
         private readonly IAnimationNodeConfigurationProvider queries;
         private readonly NavigationGroup group = Database.AddGroup();
+        private readonly ExceptionLog log = new ExceptionLog();
 
         public AnimationNodeTests()
         {
-            IAnimationNodeDataAccessorFactory factory = new AnimationNodeDataAccessorFactory(Database.ContextProvider, new AnimationNodeUpdaterFactory(new SystemObjectActionParser()));
+            IAnimationNodeDataAccessorFactory factory = new AnimationNodeDataAccessorFactory(Database.ContextProvider, new AnimationNodeUpdaterFactory(new SystemObjectActionParser()), log);
             updater = factory.GetNodeUpdater();
             queries = factory.GetConfigurationProvider();
         }
@@ -138,15 +141,27 @@ namespace NavigationGroups.Tests
         }
 
         [Fact]
-        public async Task LinkedSystemObjectsTakeEditableClickDestinationsOfTheirSystems()
+        public async Task LinkedSystemObjectsTakeEditableClickDestinations()
         {
             long nodeId = await AddNode(5, "VALVE2");
             await AddNode(7, "TANK1");
+            Database.Insert(new NavigationGroupClickDestination { NodeId = nodeId, AssociationIndex = 1, SystemId = 8, Mnemonic = "GATE1", IsEditable = true });
 
             var linked = await queries.GetLinkedSystemObjectsForAnimationNodes(group.Id, CancellationToken.None);
 
             Assert.Equal(new[] { "VALVE1", "VALVE2" }, linked[5].OrderBy(mnemonic => mnemonic));
             Assert.Equal(new[] { "TANK1" }, linked[7]);
+            Assert.Equal(new[] { "GATE1" }, linked[8]);
+        }
+
+        [Fact]
+        public async Task QueryErrorsAreLogged()
+        {
+            var unreachable = new NavigationGroupDatabaseContextProvider(new DatabaseAccessorProvider(() => new StandInConnection(Database.ConnectionString + ";Database=no_such_database")));
+            var factory = new AnimationNodeDataAccessorFactory(unreachable, new AnimationNodeUpdaterFactory(new SystemObjectActionParser()), log);
+
+            Assert.Null(await factory.GetConfigurationProvider().GetLinkedSystemObjectsForAnimationNodes(group.Id, CancellationToken.None));
+            Assert.Single(log.Logged);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RCWebViewDBLibrary.Database_Accessors;
 using RCWebViewDBLibrary.Models;
+using Reliable.BusinessDomains.NavigationGroups;
 using Reliable.BusinessDomains.NavigationGroups.NodeConfiguration;
 using Reliable.DataPersistence.NavigationGroups;
 using SqlServerStandIn;
@@ -70,5 +71,11 @@ namespace NavigationGroups.Tests
         public IList<IAnimationNodeAttribute> SpecialAttributes { get; set; }
         public IList<IAssociatedObjectData> LinkedObjectsMap { get; set; }
         public IList<IAssociatedObjectData> ClickDestinationsMap { get; set; }
+    }
+
+    internal class ExceptionLog : IExceptionLogger
+    {
+        public List<Exception> Logged { get; } = new List<Exception>();
+        public void Log(Exception exception) => Logged.Add(exception);
     }
 }

@@ -14,9 +14,10 @@ namespace Reliable.DataPersistence.NavigationGroups
 		private readonly INavigationGroupDatabaseContextProvider dataContext;
 		private readonly IExceptionLogger exceptionLogger;
 
-		public AnimationNodeQueries(INavigationGroupDatabaseContextProvider dataContext)
+		public AnimationNodeQueries(INavigationGroupDatabaseContextProvider dataContext, IExceptionLogger exceptionLogger)
 		{
 			this.dataContext = dataContext;
+			this.exceptionLogger = exceptionLogger;
 		}
 
 		public Task<IAnimationNodeConfiguration> GetAnimationNodeConfiguration(int groupId, long nodeId, CancellationToken token)
@@ -96,6 +97,10 @@ namespace Reliable.DataPersistence.NavigationGroups
 							if (result.TryGetValue(item.Key, out var mnemonics))
 							{
 								mnemonics.UnionWith(item.Value);
+							}
+							else
+							{
+								result.Add(item.Key, item.Value);
 							}
 						}
 
