@@ -17,7 +17,7 @@ namespace Reliable.DataPersistence.NavigationGroups.Internal.DataTransferring
         {
             if (!string.IsNullOrEmpty(sourceFont.Colour))
             {
-                destination.Colour = FormatFontColour(sourceFont.Colour!);
+                destination.Colour = FormatFontColour(sourceFont.Colour);
             }
 
             if (!string.IsNullOrEmpty(sourceFont.FontFamily))
@@ -33,9 +33,7 @@ namespace Reliable.DataPersistence.NavigationGroups.Internal.DataTransferring
 
         private string? FormatFontColour(string colour)
         {
-            var output = "";
-
-            return hexColourFormatter.TryFormatAsSixCharacterHexString(colour, out output) ? output : null;
+            return hexColourFormatter.TryFormatAsSixCharacterHexString(colour, out var output) ? output : null;
         }
     }
 }

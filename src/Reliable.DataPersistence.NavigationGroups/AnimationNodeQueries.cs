@@ -81,7 +81,6 @@ namespace Reliable.DataPersistence.NavigationGroups
 						.Join(_dataContext.AssociatedObjects, tn => tn.NodeId, ao => ao.NodeId, (tn, ao) => new { tn, ao })
 						.Where(joined => joined.ao.SystemId != null && joined.ao.Mnemonic != null)
 						.GroupBy(joined => joined.ao.SystemId, joined => joined.ao)
-						.Select(mnemonicsBySystem => mnemonicsBySystem)
 						.ToDictionary(mnemonicGroup => mnemonicGroup.Key.Value, m => (ISet<string>)m.ToHashSet().Select(ao => ao.Mnemonic).ToHashSet());
 
 						var associatedObjectsMnemonics = _dataContext.AnimationNodes
@@ -89,7 +88,6 @@ namespace Reliable.DataPersistence.NavigationGroups
 						.Join(_dataContext.ClickDestinations, tn => tn.NodeId, cd => cd.NodeId, (tn, cd) => new { tn, cd })
 						.Where(joined => joined.cd.SystemId != null && joined.cd.Mnemonic != null && joined.cd.IsEditable == true)
 						.GroupBy(joined => joined.cd.SystemId, joined => joined.cd)
-						.Select(mnemonicsBySystem => mnemonicsBySystem)
 						.ToDictionary(mnemonicGroup => mnemonicGroup.Key.Value, m => (ISet<string>)m.ToHashSet().Select(ao => ao.Mnemonic).ToHashSet());
 
 						foreach (var item in associatedObjectsMnemonics)

@@ -17,7 +17,7 @@ namespace Reliable.DataPersistence.NavigationGroups
 	{
 		private readonly IAnimationNodePropertiesCopier animationNodePropertiesCopier;
 		private readonly IAssociatedObjectCopier associatedObjectCopier;
-		private readonly Reliable.BusinessDomains.NavigationGroups.NodeConfiguration.SystemObjectActionParser objectActionParser;
+		private readonly SystemObjectActionParser objectActionParser;
 
 		/// <summary>
 		/// Creates an instance of an animation node editor
@@ -26,7 +26,7 @@ namespace Reliable.DataPersistence.NavigationGroups
 		/// <param name="associatedObjectCopier">Allows associated objects to be copied between an RCWeb model and an update data container</param>
 		/// <param name="objectActionParser">Needed to check if a node is a linked or associated object based on its mnemonic</param>
 		public AnimationNodeUpdater(IAnimationNodePropertiesCopier animationNodePropertiesCopier,
-			IAssociatedObjectCopier associatedObjectCopier, Reliable.BusinessDomains.NavigationGroups.NodeConfiguration.SystemObjectActionParser objectActionParser)
+			IAssociatedObjectCopier associatedObjectCopier, SystemObjectActionParser objectActionParser)
 		{
 			this.animationNodePropertiesCopier = animationNodePropertiesCopier;
 			this.associatedObjectCopier = associatedObjectCopier;

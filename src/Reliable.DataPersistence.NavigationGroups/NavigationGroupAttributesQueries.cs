@@ -27,7 +27,7 @@ namespace Reliable.DataPersistence.NavigationGroups
             this.imageReader = imageReader;
         }
 
-        public async Task<Reliable.BusinessDomains.NavigationGroups.Rendering.IImageData> GetBackgoundImageAsync(int groupId, CancellationToken token)
+        public async Task<IImageData> GetBackgoundImageAsync(int groupId, CancellationToken token)
         {
             ImageData imageData = null;
             var uploadedImageName = GetUploadedImageNameForBackground(groupId, token);
@@ -44,7 +44,7 @@ namespace Reliable.DataPersistence.NavigationGroups
             return imageData;
         }
 
-        public async Task<Reliable.BusinessDomains.NavigationGroups.Rendering.IGroupDetails> GetGroupDetailsAsync(int groupId, CancellationToken token)
+        public async Task<IGroupDetails> GetGroupDetailsAsync(int groupId, CancellationToken token)
         {
             var uploadedImageNameTask = GetUploadedImageNameForBackground(groupId, token);
             var readImageTask = ReadImageFromFileSystem(uploadedImageNameTask);

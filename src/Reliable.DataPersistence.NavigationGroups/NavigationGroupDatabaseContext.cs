@@ -53,12 +53,12 @@ namespace Reliable.DataPersistence.NavigationGroups {
         }
 
         public void DeleteAssociatedObjects(IQueryable<NavigationGroupAssociatedObject> objectsToDelete) {
-            this.databaseAccessor.GetTable<NavigationGroupAssociatedObject>().DeleteAllOnSubmit(objectsToDelete.Select(item => item));
+            this.databaseAccessor.GetTable<NavigationGroupAssociatedObject>().DeleteAllOnSubmit(objectsToDelete);
             this.SaveChanges();
         }
 
         public void DeleteClickDestinations(IQueryable<NavigationGroupClickDestination> objectsToDelete) {
-            this.databaseAccessor.GetTable<NavigationGroupClickDestination>().DeleteAllOnSubmit(objectsToDelete.Select(item => item));
+            this.databaseAccessor.GetTable<NavigationGroupClickDestination>().DeleteAllOnSubmit(objectsToDelete);
             this.SaveChanges();
         }
 

@@ -14,7 +14,7 @@ namespace Reliable.DataPersistence.NavigationGroups {
         public ISet<int> GetNavigationGroupIds() {
             using (var dbContext = this.dataContext.GetContextForNewThread()) {
                 var ids = (from navigationGroup in dbContext.NavigationGroups.OrderBy(navigationGroup => navigationGroup.Id)
-                           select (int)navigationGroup.Id).ToHashSet();
+                           select navigationGroup.Id).ToHashSet();
                 return ids;
             }
         }

@@ -6,7 +6,7 @@ namespace Reliable.DataPersistence.NavigationGroups
 {
     internal sealed class NodeFont : INodeFont {
         public NodeFont(IHexColourFormatter hexColourFormatter, NavigationGroupFont sourceFont) {
-            if ((!string.IsNullOrEmpty(sourceFont.Colour)) && (hexColourFormatter.TryFormatAsSixCharacterHexStringPlusLeadingHash(sourceFont.Colour, out string result) == true)) {
+            if (!string.IsNullOrEmpty(sourceFont.Colour) && hexColourFormatter.TryFormatAsSixCharacterHexStringPlusLeadingHash(sourceFont.Colour, out string result)) {
                 this.Colour = result;
             }
             else {

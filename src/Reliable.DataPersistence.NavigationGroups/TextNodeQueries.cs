@@ -42,8 +42,8 @@ namespace Reliable.DataPersistence.NavigationGroups
                         select mnemonicsBySystem;
                     
                     return (IReadOnlyDictionary<int, ISet<string>>)
-                        accumulateMnemonics.ToDictionary<IGrouping<int?, NavigationGroupAssociatedObject>, int, ISet<string>>((IGrouping<int?, NavigationGroupAssociatedObject> mnemonicGroup) => mnemonicGroup.Key.Value,
-                            (IGrouping<int?, NavigationGroupAssociatedObject> m) => m.ToHashSet().Select(ao => ao!.Mnemonic).ToHashSet()!);
+                        accumulateMnemonics.ToDictionary<IGrouping<int?, NavigationGroupAssociatedObject>, int, ISet<string>>(mnemonicGroup => mnemonicGroup.Key.Value,
+                            m => m.ToHashSet().Select(ao => ao.Mnemonic).ToHashSet());
                 }
             }, token);
         }
@@ -59,7 +59,7 @@ namespace Reliable.DataPersistence.NavigationGroups
                         where tn.NavigationGroupNode2.Id == nodeId && tn.NavigationGroupNode2.NavigationGroupId == groupId
                         select new TextNodeConfiguration(hexColourFormatter, tn, new AssociatedObjectBuilder()) as ITextNodeConfiguration;
 
-                    return first.FirstOrDefault<ITextNodeConfiguration>();
+                    return first.FirstOrDefault();
                 }
             }, token);
         }
@@ -77,7 +77,7 @@ namespace Reliable.DataPersistence.NavigationGroups
                         where tn.NavigationGroupNode2.NavigationGroupId == groupId
                         select new TextNodeConfiguration(hexColourFormatter, tn, associatedObjectBuilder) as ITextNodeConfiguration;
 
-                    return (IEnumerable<ITextNodeConfiguration>)textNodesForGroupId.ToList<ITextNodeConfiguration>();
+                    return (IEnumerable<ITextNodeConfiguration>)textNodesForGroupId.ToList();
                 }
             }, token);
         }
