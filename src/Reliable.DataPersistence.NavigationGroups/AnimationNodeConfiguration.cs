@@ -117,16 +117,16 @@ namespace Reliable.DataPersistence.NavigationGroups
 				return dictionary;
 			}
 
-			foreach (NavigationGroupAnimationAttribute ao in configuredAttributes)
+			foreach (NavigationGroupAnimationAttribute attribute in configuredAttributes)
 			{
 				attributeCollection.Add(new AnimationNodeAttribute
 				{
-					AttributeName = ao.AttributeName,
-					DataType = ao.DataType,
-					Value = ao.Value
+					AttributeName = attribute.AttributeName,
+					DataType = attribute.DataType,
+					Value = attribute.Value
 				});
 
-				dictionary[ao.AttributeName] = attributeParser.ParseAttributeValue(ao);
+				dictionary[attribute.AttributeName] = attributeParser.ParseAttributeValue(attribute);
 			}
 
 			return dictionary;

@@ -77,20 +77,20 @@ namespace Reliable.DataPersistence.NavigationGroups
 					using (INavigationGroupDatabaseContext _dataContext = dataContext.GetContextForNewThread())
 					{
 						Dictionary<int, ISet<string>> result = _dataContext.AnimationNodes
-						.Where(tn => tn.NavigationGroupNode2.NavigationGroupId == groupId)
-						.Join(_dataContext.AssociatedObjects, tn => tn.NodeId, ao => ao.NodeId, (tn, ao) => new { tn, ao })
+						.Where(an => an.NavigationGroupNode2.NavigationGroupId == groupId)
+						.Join(_dataContext.AssociatedObjects, an => an.NodeId, ao => ao.NodeId, (an, ao) => new { an, ao })
 						.Where(joined => joined.ao.SystemId != null && joined.ao.Mnemonic != null)
 						.GroupBy(joined => joined.ao.SystemId, joined => joined.ao)
 						.ToDictionary(mnemonicGroup => mnemonicGroup.Key.Value, m => (ISet<string>)m.ToHashSet().Select(ao => ao.Mnemonic).ToHashSet());
 
-						var associatedObjectsMnemonics = _dataContext.AnimationNodes
-						.Where(tn => tn.NavigationGroupNode2.NavigationGroupId == groupId)
-						.Join(_dataContext.ClickDestinations, tn => tn.NodeId, cd => cd.NodeId, (tn, cd) => new { tn, cd })
+						var clickDestinationsMnemonics = _dataContext.AnimationNodes
+						.Where(an => an.NavigationGroupNode2.NavigationGroupId == groupId)
+						.Join(_dataContext.ClickDestinations, an => an.NodeId, cd => cd.NodeId, (an, cd) => new { an, cd })
 						.Where(joined => joined.cd.SystemId != null && joined.cd.Mnemonic != null && joined.cd.IsEditable == true)
 						.GroupBy(joined => joined.cd.SystemId, joined => joined.cd)
 						.ToDictionary(mnemonicGroup => mnemonicGroup.Key.Value, m => (ISet<string>)m.ToHashSet().Select(ao => ao.Mnemonic).ToHashSet());
 
-						foreach (var item in associatedObjectsMnemonics)
+						foreach (var item in clickDestinationsMnemonics)
 						{
 							if (result.TryGetValue(item.Key, out var mnemonics))
 							{

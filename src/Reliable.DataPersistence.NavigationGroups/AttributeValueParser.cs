@@ -4,10 +4,10 @@ namespace Reliable.DataPersistence.NavigationGroups
 {
 	public class AttributeValueParser
 	{
-		public object ParseAttributeValue(NavigationGroupAnimationAttribute objectConfig)
+		public object ParseAttributeValue(NavigationGroupAnimationAttribute attribute)
 		{
-			string dataType = objectConfig.DataType?.ToLower() ?? string.Empty;
-			string valueString = objectConfig.Value ?? string.Empty;
+			string dataType = attribute.DataType?.ToLower() ?? string.Empty;
+			string valueString = attribute.Value ?? string.Empty;
 			
 			switch (dataType)
 			{

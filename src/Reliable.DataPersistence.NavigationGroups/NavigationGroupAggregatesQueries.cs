@@ -15,12 +15,12 @@ namespace Reliable.DataPersistence.NavigationGroups {
             return Task.Run(
                 () => {
                     using (var dbContext = this.dataContext.GetContextForNewThread()) {
-                        var highestIndexes = (from nd in dbContext.Nodes
+                        var highestIndex = (from nd in dbContext.Nodes
                                               where nd.NavigationGroupId == groupId
                                               orderby nd.DisplayIndex descending
                                               select nd.DisplayIndex).FirstOrDefault();
 
-                        return highestIndexes;
+                        return highestIndex;
                     }
                 },
                 token);

@@ -22,22 +22,22 @@ namespace Reliable.DataPersistence.NavigationGroups
                     IReferencedSystemObjectIdentity result = null;
                     using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
                     {
-                        var printCompatibleObject = (from ao in contextScope.AssociatedObjects
+                        var editableObject = (from ao in contextScope.AssociatedObjects
                                                      where ao.NodeId == nodeId
                                                      orderby ao.AssociationIndex descending
                                                      select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
 
-                        if (printCompatibleObject != null)
+                        if (editableObject != null)
                         {
-                            if (printCompatibleObject.SystemId != null)
+                            if (editableObject.SystemId != null)
                             {
-                                if (printCompatibleObject.IsEditable == true && !string.IsNullOrEmpty(printCompatibleObject.Mnemonic))
+                                if (editableObject.IsEditable == true && !string.IsNullOrEmpty(editableObject.Mnemonic))
                                 {
                                     result = new ReferencedSystemObject
                                     {
-                                        SystemId = printCompatibleObject.SystemId.Value,
-                                        Mnemonic = printCompatibleObject.Mnemonic,
-                                        OwnerId = printCompatibleObject.NavigationGroupId                                        
+                                        SystemId = editableObject.SystemId.Value,
+                                        Mnemonic = editableObject.Mnemonic,
+                                        OwnerId = editableObject.NavigationGroupId                                        
                                     };
                                 }
                             }                            
@@ -54,27 +54,27 @@ namespace Reliable.DataPersistence.NavigationGroups
                 IReferencedSystemObjectIdentity result = null;
                 using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
                 {
-                    var printCompatibleObject = (from ao in contextScope.ClickDestinations
+                    var editableObject = (from ao in contextScope.ClickDestinations
                                                  where 
                                                  (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex && 
                                                  ao.SystemId != null && ao.IsEditable == true &&
                                                  ao.Mnemonic != null && ao.Mnemonic.Length > 0)
                                                  select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
-                    if (printCompatibleObject == null)
+                    if (editableObject == null)
                     {
-                        printCompatibleObject = (from ao in contextScope.AssociatedObjects
+                        editableObject = (from ao in contextScope.AssociatedObjects
                                                  where
                                                  (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex &&
                                                  ao.SystemId != null && ao.IsEditable == true &&
                                                  ao.Mnemonic != null && ao.Mnemonic.Length > 0)
                                                  select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
                     }
-                    if (printCompatibleObject != null)
+                    if (editableObject != null)
                         result = new ReferencedSystemObject
                         {
-                            SystemId = printCompatibleObject.SystemId.Value,
-                            Mnemonic = printCompatibleObject.Mnemonic,
-                            OwnerId = printCompatibleObject.NavigationGroupId                            
+                            SystemId = editableObject.SystemId.Value,
+                            Mnemonic = editableObject.Mnemonic,
+                            OwnerId = editableObject.NavigationGroupId                            
                         };
                 }
                 return result;
@@ -88,18 +88,18 @@ namespace Reliable.DataPersistence.NavigationGroups
                 IReferencedSystemObjectIdentity result = null;
                 using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
                 {
-                    var printCompatibleObject = (from ao in contextScope.AssociatedObjects
+                    var editableObject = (from ao in contextScope.AssociatedObjects
                                                  where
                                                  (ao.NodeId == nodeId && ao.Mnemonic == mne && ao.SystemId == systemId &&
                                                  ao.IsEditable == true &&
                                                  ao.Mnemonic != null && ao.Mnemonic.Length > 0)
                                                  select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
-                    if (printCompatibleObject != null)
+                    if (editableObject != null)
                         result = new ReferencedSystemObject
                         {
-                            SystemId = printCompatibleObject.SystemId.Value,
-                            Mnemonic = printCompatibleObject.Mnemonic,
-                            OwnerId = printCompatibleObject.NavigationGroupId
+                            SystemId = editableObject.SystemId.Value,
+                            Mnemonic = editableObject.Mnemonic,
+                            OwnerId = editableObject.NavigationGroupId
                         };
                 }
                 return result;

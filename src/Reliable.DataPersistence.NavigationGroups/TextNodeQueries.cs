@@ -55,11 +55,11 @@ namespace Reliable.DataPersistence.NavigationGroups
             {
                 using (var dataContext = this.dataContext.GetContextForNewThread())
                 {
-                    IQueryable<ITextNodeConfiguration> first = from tn in dataContext.TextNodes
+                    IQueryable<ITextNodeConfiguration> textNodesForNodeId = from tn in dataContext.TextNodes
                         where tn.NavigationGroupNode2.Id == nodeId && tn.NavigationGroupNode2.NavigationGroupId == groupId
                         select new TextNodeConfiguration(hexColourFormatter, tn, new AssociatedObjectBuilder()) as ITextNodeConfiguration;
 
-                    return first.FirstOrDefault();
+                    return textNodesForNodeId.FirstOrDefault();
                 }
             }, token);
         }
