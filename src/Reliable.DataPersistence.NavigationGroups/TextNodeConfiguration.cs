@@ -37,7 +37,7 @@ namespace Reliable.DataPersistence.NavigationGroups {
 
             // assumes that primary is always index 0 and secondary is always 1
             if (sourceNode.NavigationGroupNode2.NavigationGroupAssociatedObjects.Any()) {
-                var primaryObject = sourceNode.NavigationGroupNode2.NavigationGroupAssociatedObjects.Where(ao => ao.AssociationIndex == 0).FirstOrDefault();
+                var primaryObject = sourceNode.NavigationGroupNode2.NavigationGroupAssociatedObjects.Where(ao => ao.AssociationIndex == (int)AssociatedObjectType.PrimaryLink).FirstOrDefault();
                 if (primaryObject != null) {
                     this.PrimaryLink = associatedObjectBuilder.BuildAssociatedObject(primaryObject);
                 }
