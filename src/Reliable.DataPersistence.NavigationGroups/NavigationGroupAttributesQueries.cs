@@ -117,13 +117,7 @@ namespace Reliable.DataPersistence.NavigationGroups
         private async Task<Image> ReadImageFromFileSystem(Task<string> imageNameTask)
         {
             var imageName = await imageNameTask;
-            var image = imageReader.ReadImageFromWorkingDirectory(workingDirectory, imageName);
-
-            if (image != null)
-            {
-                return image;
-            }
-            return null;
+            return imageReader.ReadImageFromWorkingDirectory(workingDirectory, imageName);
         }
 	}
 }

@@ -19,7 +19,7 @@ namespace Reliable.DataPersistence.NavigationGroups {
             this.Height = sourceNode.Height;
             this.DisplayIndex = sourceNode.NavigationGroupNode2.DisplayIndex;
             this.DisplayName = sourceNode.DisplayName;
-            this.ShowUnits = ((sourceNode.ShowUnits.HasValue) && (sourceNode.ShowUnits.Value));
+            this.ShowUnits = sourceNode.ShowUnits.HasValue && sourceNode.ShowUnits.Value;
             this.ModifiableByEndUser = sourceNode.ModifiableByEndUser;
 
             int displayAs = sourceNode.DisplayAsType;
