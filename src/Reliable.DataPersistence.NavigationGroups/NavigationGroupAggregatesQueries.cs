@@ -16,9 +16,9 @@ namespace Reliable.DataPersistence.NavigationGroups {
                 () => {
                     using (var dbContext = this.dataContext.GetContextForNewThread()) {
                         var highestIndex = (from nd in dbContext.Nodes
-                                              where nd.NavigationGroupId == groupId
-                                              orderby nd.DisplayIndex descending
-                                              select nd.DisplayIndex).FirstOrDefault();
+                                            where nd.NavigationGroupId == groupId
+                                            orderby nd.DisplayIndex descending
+                                            select nd.DisplayIndex).FirstOrDefault();
 
                         return highestIndex;
                     }

@@ -23,9 +23,9 @@ namespace Reliable.DataPersistence.NavigationGroups
                     using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
                     {
                         var editableObject = (from ao in contextScope.AssociatedObjects
-                                                     where ao.NodeId == nodeId
-                                                     orderby ao.AssociationIndex descending
-                                                     select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+                                              where ao.NodeId == nodeId
+                                              orderby ao.AssociationIndex descending
+                                              select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
 
                         if (editableObject != null)
                         {
@@ -55,19 +55,19 @@ namespace Reliable.DataPersistence.NavigationGroups
                 using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
                 {
                     var editableObject = (from ao in contextScope.ClickDestinations
-                                                 where 
-                                                 (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex && 
-                                                 ao.SystemId != null && ao.IsEditable == true &&
-                                                 ao.Mnemonic != null && ao.Mnemonic.Length > 0)
-                                                 select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+                                          where 
+                                          (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex && 
+                                          ao.SystemId != null && ao.IsEditable == true &&
+                                          ao.Mnemonic != null && ao.Mnemonic.Length > 0)
+                                          select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
                     if (editableObject == null)
                     {
                         editableObject = (from ao in contextScope.AssociatedObjects
-                                                 where
-                                                 (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex &&
-                                                 ao.SystemId != null && ao.IsEditable == true &&
-                                                 ao.Mnemonic != null && ao.Mnemonic.Length > 0)
-                                                 select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+                                          where
+                                          (ao.NodeId == nodeId && ao.AssociationIndex == clickNodeAssociationIndex &&
+                                          ao.SystemId != null && ao.IsEditable == true &&
+                                          ao.Mnemonic != null && ao.Mnemonic.Length > 0)
+                                          select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
                     }
                     if (editableObject != null)
                         result = new ReferencedSystemObject
@@ -89,11 +89,11 @@ namespace Reliable.DataPersistence.NavigationGroups
                 using (INavigationGroupDatabaseContext contextScope = dataContext.GetContextForNewThread())
                 {
                     var editableObject = (from ao in contextScope.AssociatedObjects
-                                                 where
-                                                 (ao.NodeId == nodeId && ao.Mnemonic == mne && ao.SystemId == systemId &&
-                                                 ao.IsEditable == true &&
-                                                 ao.Mnemonic != null && ao.Mnemonic.Length > 0)
-                                                 select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
+                                          where
+                                          (ao.NodeId == nodeId && ao.Mnemonic == mne && ao.SystemId == systemId &&
+                                          ao.IsEditable == true &&
+                                          ao.Mnemonic != null && ao.Mnemonic.Length > 0)
+                                          select new { ao.SystemId, ao.Mnemonic, ao.IsEditable, ao.NavigationGroupNode2.NavigationGroupId }).FirstOrDefault();
                     if (editableObject != null)
                         result = new ReferencedSystemObject
                         {
